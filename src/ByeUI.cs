@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ByeUI : UIScale
+{
+    public void OnYesButton()
+    {
+        Application.Quit();
+    }
+}

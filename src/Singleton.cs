@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
+{
+    private static T instance;
+
+    /// <summary>
+    /// シーンの唯一のT。なければ新しいオブジェクトに作る
+    /// </summary>
+    public static T Instance
+    {
+        get
+        {
+            if (instance == null)
+            {
+                instance = FindObjectOfType<T>();
+            }
+            if (instance == null)
+            {
+                instance = new GameObject(typeof(T).Name).AddComponent<T>();
+            }
+            return instance;
+        }
+    }
+}

@@ -1,0 +1,7 @@
+public class TutorialUI : UIScale
+{
+    public void ShowHowTo()
+    {
+        Show();
+    }
+}
