@@ -107,6 +107,7 @@ public class Purchaser : MonoBehaviour, IStoreListener {
 			UserDataManager.Instance.SetLegendaryPack ();
 			break;
 		case productId4:
+			UserDataManager.Instance.SetNoAds ();
 			break;
 		}
 
