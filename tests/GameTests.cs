@@ -97,13 +97,14 @@ public class GameTests
     {
         Find<MainTitleUI>().OnPlayButton();
         Engine.Seconds(1f);
-        Assert.True(Shown("Tutorial") && Shown("TouchToFlip"));
+        Assert.True(Shown("Tutorial") && Shown("TouchToFlip") && !Shown("MainTitle"));
         Assert.Equal("0", Text("Score"));
         Find<TutorialUI>().Hide();
         Engine.Seconds(2f);
         RocketObject rocket = Find<RocketObject>();
         Assert.InRange(int.Parse(Text("Score")), 8, 10);
         Assert.True(Camera.main.transform.position.y > 5f && Energy < 1f);
+        Assert.True(Shown("Planet") && Shown("Fuel"));
         Assert.True(rocket.rigidBody.velocity.x > 0f);
         Engine.Tap();
         Engine.Frames(2);
@@ -231,6 +232,8 @@ public class GameTests
         Engine.Seconds(0.5f);
         Assert.True(Shown("Tutorial"));
         Find<TutorialUI>().Hide();
+        Engine.Seconds(0.5f);
+        Assert.False(Shown("Tutorial"));
         Find<PauseUI>().OnResumeButton();
         Engine.Seconds(1f);
         Assert.True(Time.timeScale == 1f && GameManager.Instance.GetScore() > score && Shown("GameUI"));

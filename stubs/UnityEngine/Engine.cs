@@ -259,11 +259,7 @@ namespace UnityEngine
         private static void Kill(Object obj)
         {
             obj.destroyed = true;
-            if (obj is Component component)
-            {
-                component.gameObject.components.Remove(component);
-            }
-            else if (obj is GameObject gameObject)
+            if (obj is GameObject gameObject)
             {
                 Objects.Remove(gameObject);
                 gameObject.transform.parent?.children.Remove(gameObject.transform);
