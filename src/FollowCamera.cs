@@ -41,6 +41,7 @@ public class FollowCamera : MonoBehaviour
     public void SetTarget(Vector3 _pos)
     {
         this.targetPos = _pos;
+        this.target = null;
     }
 
     private void FixedUpdate()

@@ -10,18 +10,17 @@ public class GAManager: MonoBehaviour
 
     private void Awake()
     {
-        // created is a per-instance field, so it is false on every new component and this branch
-        // always runs.
-        if(!created)
+        // A second manager while one is alive goes; one left from a destroyed scene is null.
+        if(GAManager.Instance == null)
         {
             created = true;
         }
         else
         {
             Destroy(this.gameObject);
+            return;
         }
 
-        // Instance always points at the most recently awakened manager.
         GAManager.Instance = this;
 
     }

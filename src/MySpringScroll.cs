@@ -79,7 +79,8 @@ public class MySpringScroll : MonoBehaviour
         // -0.125 to 0.125.
         float addOffset = -(1f / (slotGrid.transform.childCount - 1)) * 0.5f;
 
-        float currentPos = isHorizental ? scroll.horizontalNormalizedPosition : scroll.verticalNormalizedPosition;
+        // Vertical positions are inverted so index 0 is the top cell, as in the scaling below.
+        float currentPos = isHorizental ? scroll.horizontalNormalizedPosition : 1f - scroll.verticalNormalizedPosition;
 
         if (!isButtonClick)
         {
@@ -108,7 +109,7 @@ public class MySpringScroll : MonoBehaviour
                 }
                 else
                 {
-                    scroll.verticalNormalizedPosition = Mathf.Lerp(currentPos, (float)currentIndex / (float)(slotGrid.transform.childCount - 1), Time.deltaTime * power);
+                    scroll.verticalNormalizedPosition = 1f - Mathf.Lerp(currentPos, (float)currentIndex / (float)(slotGrid.transform.childCount - 1), Time.deltaTime * power);
                 }
             }
         }

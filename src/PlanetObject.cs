@@ -144,7 +144,7 @@ public class PlanetObject : MonoBehaviour
         // The warning shows only while the visible copy is at or above the top edge.
         warningObject.SetActive(warningPos.y >= 1f);
 
-        Vector3 fromVector = Camera.main.ViewportToWorldPoint(new Vector3(0f, 0.72f, transform.position.z));
+        Vector3 fromVector = Camera.main.ViewportToWorldPoint(new Vector3(0f, 0.72f, transform.position.z - Camera.main.transform.position.z));
 
         fromVector.x = planetObjects[index].transform.position.x;
         warningObject.transform.position = fromVector;

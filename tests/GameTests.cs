@@ -138,6 +138,7 @@ public class GameTests
         Assert.Equal(9f, xs[1] - xs[0], 3);
         Assert.Equal(9f, xs[2] - xs[1], 3);
         Assert.True(Shown("Warning"));
+        Assert.Equal(planet.transform.position.z, Named<Transform>("Warning").position.z);
         planet.transform.position = Camera.main.ViewportToWorldPoint(new Vector3(0.5f, 0.9f, 10f));
         Engine.Frame();
         Assert.False(Shown("Warning"));
@@ -400,9 +401,13 @@ public class GameTests
     }
 
     [Fact]
-    public void CameraNeverGoesToOrBelowZero()
+    public void CameraStopsAtAGivenPointButNeverGoesToOrBelowZero()
     {
         FollowCamera follow = Find<FollowCamera>();
+        Play();
+        follow.SetTarget(new Vector3(0f, 3f, 0f));
+        Engine.Seconds(3f);
+        Assert.Equal(3f, follow.transform.position.y, 1);
         follow.transform.position = new Vector3(0f, 1f, -10f);
         follow.SetTarget(new Vector3(0f, -1f, 0f));
         for (int i = 0; i < 200; i++)
