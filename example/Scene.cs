@@ -16,9 +16,9 @@ public static class Scene
         rocket.tag = "Rocket";
         Add<BoxCollider2D>(rocket);
         Add<RocketObject>(rocket, "rigidBody", Add<Rigidbody2D>(rocket));
-        foreach (int id in RocketDataTable.Instnace.GetIDs())
+        foreach (int id in RocketDataTable.Instance.GetIDs())
         {
-            Engine.Register(RocketDataTable.Instnace.GetData(id).RocketPrefabPath, rocket);
+            Engine.Register(RocketDataTable.Instance.GetData(id).RocketPrefabPath, rocket);
         }
         GameObject planet = Node("Planet", prefabs);
         GameObject[] copies = new GameObject[3];

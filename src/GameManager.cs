@@ -49,7 +49,7 @@ public class GameManager : MonoBehaviour
     public void Init()
     {
         Clear();
-        this.rocketData = RocketDataTable.Instnace.GetData(UserDataManager.Instance.RocketID);
+        this.rocketData = RocketDataTable.Instance.GetData(UserDataManager.Instance.RocketID);
         this.rocket = Instantiate(Resources.Load<GameObject>(this.rocketData.RocketPrefabPath)).GetComponent<RocketObject>();
         this.energy = this.rocketData.RocketEnergy;
         this.followCamera.SetTarget(this.rocket.transform);

@@ -1,10 +1,10 @@
 public class RocketData
 {
 
-    public RocketData(int _rocketID, int _rocketGrage, string _rocketName, float _rocketEnergy, float _rocketSpeed, float _rocketWeight, string _rocketPrefabPath, float _rocketShopEnergy, float _rocketShopSpeed, float _rocketShopWeight, int _rocketAdsCount)
+    public RocketData(int _rocketID, int _rocketGrade, string _rocketName, float _rocketEnergy, float _rocketSpeed, float _rocketWeight, string _rocketPrefabPath, float _rocketShopEnergy, float _rocketShopSpeed, float _rocketShopWeight, int _rocketAdsCount)
     {
         RocketID = _rocketID;
-        RocketGrade = _rocketGrage;
+        RocketGrade = _rocketGrade;
         RocketName = _rocketName;
         RocketEnergy = _rocketEnergy;
         RocketSpeed = _rocketSpeed;

@@ -6,7 +6,7 @@ public class RocketDataTable
 
     private Dictionary<int, RocketData> rocketDataDic = new Dictionary<int, RocketData>();
 
-    public static RocketDataTable Instnace
+    public static RocketDataTable Instance
     {
         get
         {
@@ -47,15 +47,15 @@ public class RocketDataTable
         SetData(10203, 2, "RocketName/img_name_20", 110, 50, 1, "Rocket/LegendaryRocket3", 300, 100, 0.9f);
     }
 
-    public void SetData(int _rocketID, int _rocketGrage, string _rocketName, float _rocketEnergy, float _rocketSpeed, float _rocketWeight, string _rocketPrefabPath, float _rocketShopEnergy, float _rocketShopSpeed, float _rocketShopWeight, int _rocketAdsCount = 0)
+    public void SetData(int _rocketID, int _rocketGrade, string _rocketName, float _rocketEnergy, float _rocketSpeed, float _rocketWeight, string _rocketPrefabPath, float _rocketShopEnergy, float _rocketShopSpeed, float _rocketShopWeight, int _rocketAdsCount = 0)
     {
         if(rocketDataDic.ContainsKey(_rocketID))
         {
-            rocketDataDic[_rocketID] = new RocketData(_rocketID, _rocketGrage, _rocketName, _rocketEnergy, _rocketSpeed, _rocketWeight, _rocketPrefabPath, _rocketShopEnergy, _rocketShopSpeed, _rocketShopWeight, _rocketAdsCount);
+            rocketDataDic[_rocketID] = new RocketData(_rocketID, _rocketGrade, _rocketName, _rocketEnergy, _rocketSpeed, _rocketWeight, _rocketPrefabPath, _rocketShopEnergy, _rocketShopSpeed, _rocketShopWeight, _rocketAdsCount);
         }
         else
         {
-            rocketDataDic.Add(_rocketID, new RocketData(_rocketID, _rocketGrage, _rocketName, _rocketEnergy, _rocketSpeed, _rocketWeight, _rocketPrefabPath, _rocketShopEnergy, _rocketShopSpeed, _rocketShopWeight, _rocketAdsCount));
+            rocketDataDic.Add(_rocketID, new RocketData(_rocketID, _rocketGrade, _rocketName, _rocketEnergy, _rocketSpeed, _rocketWeight, _rocketPrefabPath, _rocketShopEnergy, _rocketShopSpeed, _rocketShopWeight, _rocketAdsCount));
         }
     }
 

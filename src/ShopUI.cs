@@ -20,12 +20,12 @@ public class ShopUI : UIScale
     /// </summary>
     public void Init()
     {
-        this.rocketIDs = RocketDataTable.Instnace.GetIDs();
+        this.rocketIDs = RocketDataTable.Instance.GetIDs();
         foreach (int id in this.rocketIDs)
         {
             GameObject slot = Instantiate(this.slotPrefab);
             slot.transform.parent = this.slotGrid.transform;
-            slot.GetComponent<Image>().sprite = Resources.Load<Sprite>(RocketDataTable.Instnace.GetData(id).RocketName);
+            slot.GetComponent<Image>().sprite = Resources.Load<Sprite>(RocketDataTable.Instance.GetData(id).RocketName);
         }
         this.springScroll.SetCursorEvent(OnCursor);
     }
@@ -34,7 +34,7 @@ public class ShopUI : UIScale
     {
         // MySpringScroll keeps the slot under its cursor to itself.
         int index = (int)typeof(MySpringScroll).GetField("currentIndex", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(this.springScroll);
-        RocketData data = RocketDataTable.Instnace.GetData(this.rocketIDs[index]);
+        RocketData data = RocketDataTable.Instance.GetData(this.rocketIDs[index]);
         bool isOwned = data.RocketGrade == 0
             || (data.RocketGrade == 1 && UserDataManager.Instance.UniquePack)
             || (data.RocketGrade == 2 && UserDataManager.Instance.LegendaryPack);

@@ -20,7 +20,7 @@ public class UserDataManager : Singleton<UserDataManager>
         this.GamePlayCount = PlayerPrefs.GetInt("GamePlayCount");
         this.IsRateUs = PlayerPrefs.GetInt("IsRateUs") == 1;
         this.IsSoundOn = PlayerPrefs.GetInt("IsSoundOn", 1) == 1;
-        this.RocketID = PlayerPrefs.GetInt("RocketID", RocketDataTable.Instnace.GetIDs()[0]);
+        this.RocketID = PlayerPrefs.GetInt("RocketID", RocketDataTable.Instance.GetIDs()[0]);
         this.doubleCoin = PlayerPrefs.GetInt("doubleCoin") == 1;
         this.NoAds = PlayerPrefs.GetInt("NoAds") == 1;
         this.UniquePack = PlayerPrefs.GetInt("UniquePack") == 1;

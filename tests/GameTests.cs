@@ -89,7 +89,7 @@ public class GameTests
         Assert.Contains("session started", this.log.ToString());
         GUIManager.Instance.ShowShop();
         Engine.Frame();
-        Assert.Equal(RocketDataTable.Instnace.GetCount(), Find<GridLayoutGroup>().transform.childCount);
+        Assert.Equal(RocketDataTable.Instance.GetCount(), Find<GridLayoutGroup>().transform.childCount);
     }
 
     [Fact]
@@ -420,10 +420,10 @@ public class GameTests
     [Fact]
     public void RocketTableGivesIdsInOrderAndNullForAnUnknownId()
     {
-        int[] ids = RocketDataTable.Instnace.GetIDs();
+        int[] ids = RocketDataTable.Instance.GetIDs();
         Assert.Equal(new[] { 10001, 10002, 10003 }, ids.Take(3));
         Assert.Equal(10101, ids[13]);
         Assert.Equal(10203, ids[20]);
-        Assert.Null(RocketDataTable.Instnace.GetData(1));
+        Assert.Null(RocketDataTable.Instance.GetData(1));
     }
 }
