@@ -19,7 +19,7 @@ public class MySpringScroll : MonoBehaviour
     private bool isClick;
     private bool isButtonClick;
 
-    private bool isHorizental = true;
+    private bool isHorizontal = true;
 
     private RectTransform rootRectTrans;
     private int oldIndex = -1;
@@ -49,7 +49,7 @@ public class MySpringScroll : MonoBehaviour
         scroll.horizontalNormalizedPosition = 0f;
         scroll.verticalNormalizedPosition = 1f;
 
-        isHorizental = scroll.horizontal;
+        isHorizontal = scroll.horizontal;
     }
 
     // Update is called once per frame
@@ -80,7 +80,7 @@ public class MySpringScroll : MonoBehaviour
         float addOffset = -(1f / (slotGrid.transform.childCount - 1)) * 0.5f;
 
         // Vertical positions are inverted so index 0 is the top cell, as in the scaling below.
-        float currentPos = isHorizental ? scroll.horizontalNormalizedPosition : 1f - scroll.verticalNormalizedPosition;
+        float currentPos = isHorizontal ? scroll.horizontalNormalizedPosition : 1f - scroll.verticalNormalizedPosition;
 
         if (!isButtonClick)
         {
@@ -102,14 +102,14 @@ public class MySpringScroll : MonoBehaviour
             // Snapping waits until velocity drops to 1000 or less, so a fast fling coasts first.
             if (Mathf.Abs(scroll.velocity.magnitude) <= 1000f)
             {
-                if (isHorizental)
+                if (isHorizontal)
                 {
                     // Eases toward currentIndex/(n-1); index 2 of 5 children targets 0.5.
-                    scroll.horizontalNormalizedPosition = Mathf.Lerp(currentPos, (float)currentIndex / (float)(slotGrid.transform.childCount - 1), Time.deltaTime * power);
+                    scroll.horizontalNormalizedPosition = Mathf.Lerp(currentPos, (float)currentIndex / (slotGrid.transform.childCount - 1), Time.deltaTime * power);
                 }
                 else
                 {
-                    scroll.verticalNormalizedPosition = 1f - Mathf.Lerp(currentPos, (float)currentIndex / (float)(slotGrid.transform.childCount - 1), Time.deltaTime * power);
+                    scroll.verticalNormalizedPosition = 1f - Mathf.Lerp(currentPos, (float)currentIndex / (slotGrid.transform.childCount - 1), Time.deltaTime * power);
                 }
             }
         }
@@ -117,21 +117,21 @@ public class MySpringScroll : MonoBehaviour
         for (int i = 0; i < slotGrid.transform.childCount; i++)
         {
             float value = 0f;
-            if (isHorizental)
+            if (isHorizontal)
             {
-                value = Mathf.Abs((float)i / (float)(slotGrid.transform.childCount - 1) - scroll.horizontalNormalizedPosition);
+                value = Mathf.Abs((float)i / (slotGrid.transform.childCount - 1) - scroll.horizontalNormalizedPosition);
             }
             else
             {
                 // Vertical normalized position is 1 at the top, so it is inverted to keep index 0
                 // at the top.
-                value = Mathf.Abs((float)i / (float)(slotGrid.transform.childCount - 1) - (1f - scroll.verticalNormalizedPosition));
+                value = Mathf.Abs((float)i / (slotGrid.transform.childCount - 1) - (1f - scroll.verticalNormalizedPosition));
             }
 
-            float cosValue = 1f / (slotGrid.transform.childCount - 1);
+            float cellSpacing = 1f / (slotGrid.transform.childCount - 1);
             // A cell at the centre gets maxSize, one band away or farther gets 1, since Lerp
             // clamps.
-            float sizeRatio = Mathf.Lerp(maxSize, 1f, value / cosValue);
+            float sizeRatio = Mathf.Lerp(maxSize, 1f, value / cellSpacing);
 
             // With one child the division is 0/0, giving NaN, and the scale is left as it was.
             if (!float.IsNaN(startScales[i].x * sizeRatio))
