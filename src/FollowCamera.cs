@@ -31,7 +31,7 @@ public class FollowCamera : MonoBehaviour
         this.target = _target;
         // Starting from the target's own height keeps the first frames from lerping up from the
         // old camera position.
-        this.currentPosY = _target.transform.position.y;;
+        this.currentPosY = _target.transform.position.y;
         this.maxPosY = _target.transform.position.y;
     }
     /// <summary>
@@ -52,7 +52,7 @@ public class FollowCamera : MonoBehaviour
             this.targetPos = this.target.position;
         }
 
-        Vector3 create_pos = this.transform.position;
+        Vector3 nextPos = this.transform.position;
 
         float value = 0.0f;
         // Upward catch-up speed grows with the gap; at followSpeed 10 and a 0.02 s step, a gap of
@@ -72,20 +72,20 @@ public class FollowCamera : MonoBehaviour
             value = Time.fixedDeltaTime * this.followSpeed * 0.05f * (5.0f - (this.transform.position.y - this.targetPos.y));
         }
 
-        create_pos.y = Mathf.Lerp(this.transform.position.y, targetPos.y, value);
+        nextPos.y = Mathf.Lerp(this.transform.position.y, targetPos.y, value);
 
         // The camera never moves to y at or below zero, so it stops at the start height instead of
         // following a falling target.
-        if(create_pos.y <= 0.0f)
+        if(nextPos.y <= 0.0f)
         {
             return;
         }
-        this.transform.position = create_pos;
+        this.transform.position = nextPos;
 
         // 高さをキープ
-        if(maxPosY <= create_pos.y)
+        if(maxPosY <= nextPos.y)
         {
-            maxPosY = create_pos.y;
+            maxPosY = nextPos.y;
         }
     }
 }
